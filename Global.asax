@@ -1,0 +1,1 @@
+<%@ Application Inherits="SharedLayoutExample.MvcApplication" %>
