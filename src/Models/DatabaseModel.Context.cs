@@ -12,7 +12,6 @@ namespace SharedLayoutExample.Models
     
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            throw new UnintentionalCodeFirstException();
         }
     
         public DbSet<Comment> Comments { get; set; }
