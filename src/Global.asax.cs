@@ -1,5 +1,3 @@
-using SharedLayoutExample.Models;
-using System.Data.Entity;
 using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -10,7 +8,7 @@ namespace SharedLayoutExample
     {
         protected void Application_Start()
         {
-            Database.SetInitializer<Database1Entities>(null);
+            System.Data.Entity.Database.SetInitializer<Models.Database1Entities>(null);
             GlobalConfiguration.Configure(WebApiConfig.Register);
             FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
             RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Home", action = "Index", id = UrlParameter.Optional });
