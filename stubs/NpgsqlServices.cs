@@ -1,5 +1,5 @@
-// Stand-in for the EntityFramework6.Npgsql provider (not served here): PostgreSQL, values as parameters, for the trees that
-// the site's queries make, else NotSupportedException; the store types (string, int) are EntityFramework.SqlServer's.
+// Stand-in for the EntityFramework6.Npgsql provider (not served here): PostgreSQL for the trees that the site's queries
+// make, values as parameters, else NotSupportedException. Store types: EntityFramework.SqlServer's.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -48,8 +48,6 @@ namespace Npgsql
 
         string From(DbExpressionBinding input) => Sql(input.Expression) + " AS " + Name(input.VariableName);
 
-        string Select(string columns, DbExpressionBinding input, string rest) => "(SELECT " + columns + " FROM " + From(input) + rest + ")";
-
         string List(DbExpression row) => string.Join(", ", ((DbNewInstanceExpression)row).Arguments.Select(Sql));
 
         public string Sql(DbCommandTree tree)
@@ -71,9 +69,9 @@ namespace Npgsql
             switch (e)
             {
                 case DbScanExpression s: return Name(s.Target.Table ?? s.Target.Name);
-                case DbProjectExpression p: return Select(List(p.Projection), p.Input, "");
-                case DbFilterExpression f: return Select("*", f.Input, " WHERE " + Sql(f.Predicate));
-                case DbSortExpression s: return Select("*", s.Input, " ORDER BY " + string.Join(", ", s.SortOrder.Select(k => Sql(k.Expression) + (k.Ascending ? "" : " DESC"))));
+                case DbProjectExpression p: return "(SELECT " + List(p.Projection) + " FROM " + From(p.Input) + ")";
+                case DbFilterExpression f: return "(SELECT * FROM " + From(f.Input) + " WHERE " + Sql(f.Predicate) + ")";
+                case DbSortExpression s: return "(SELECT * FROM " + From(s.Input) + " ORDER BY " + string.Join(", ", s.SortOrder.Select(k => Sql(k.Expression) + (k.Ascending ? "" : " DESC"))) + ")";
                 case DbLimitExpression l: return "(SELECT * FROM " + Sql(l.Argument) + " AS l LIMIT " + Sql(l.Limit) + ")";
                 case DbPropertyExpression p: return Sql(p.Instance) + "." + Name(p.Property.Name);
                 case DbVariableReferenceExpression v: return Name(v.VariableName);
@@ -82,7 +80,7 @@ namespace Npgsql
                 case DbNullExpression _: return "NULL";
                 case DbIsNullExpression n: return "(" + Sql(n.Argument) + " IS NULL)";
                 case DbBinaryExpression b when Operators.ContainsKey(b.ExpressionKind): return "(" + Sql(b.Left) + " " + Operators[b.ExpressionKind] + " " + Sql(b.Right) + ")";
-                case DbFunctionExpression f when f.Function.FullName == "Edm.IndexOf": return "strpos(" + Sql(f.Arguments[1]) + ", " + Sql(f.Arguments[0]) + ")";
+                case DbLikeExpression l: return "(" + Sql(l.Argument) + " LIKE " + Sql(l.Pattern) + " ESCAPE " + Sql(l.Escape) + ")";
             }
             throw new NotSupportedException(e.ExpressionKind.ToString());
         }

@@ -50,13 +50,13 @@ namespace SharedLayoutExample.Controllers
             User uu = ctx.Users.FirstOrDefault(x=>x.Email==email && x.Password==password);
             if (uu != null && uu.type =="admin")
             {
-                var u = new User();
+                var u = uu.Id;
                 Session["User"] = u;
                 return View("admin");
             }
             if (uu != null)
             {
-                var u = new User();
+                var u = uu.Id;
                 Session["User"] = u;
                 return View("Index");
             }
@@ -145,7 +145,7 @@ namespace SharedLayoutExample.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 HttpPostedFileBase file = Request.Files[i];
-                file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
+                file.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(file.FileName)));
             }
             return RedirectToAction("Index");
         }
