@@ -40,7 +40,7 @@ namespace Npgsql
     class SqlWriter
     {
         static readonly Dictionary<DbExpressionKind, string> Operators = new Dictionary<DbExpressionKind, string>
-            { { DbExpressionKind.And, "AND" }, { DbExpressionKind.Or, "OR" }, { DbExpressionKind.Equals, "=" }, { DbExpressionKind.GreaterThan, ">" } };
+            { { DbExpressionKind.And, "AND" }, { DbExpressionKind.Or, "OR" }, { DbExpressionKind.Equals, "=" } };
 
         public NpgsqlCommand Command;
 
