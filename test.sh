@@ -10,6 +10,7 @@ page() { curl -s -m 120 -b obj/jar -c obj/jar "${@:2}" | grep -zqiE "$1"; }
 check() { ok page "$@"; }
 # id PAGE PATTERN: the number after PATTERN on the page
 id() { curl -s $u/$1 | grep -o "$2[0-9]*" | grep -o '[0-9]*$'; }
+sql() { PGPASSWORD=theatre psql -h localhost -U theatre -qtAc "$1" theatre; }
 for i in $(seq 150); do curl -s -o /dev/null $u/about && break; sleep 2; done
 
 check 'name="search".*action="/Home/SaveFile"' $u/Index
@@ -23,7 +24,8 @@ check '^false$' "$u/CheckUserEmail?Email=no$e"
 check CheckUserEmail $u/SignUp
 check '<h1>Movie theatre' -d "email=$e&password=pw" $u/signInTodb
 check Wrong -d "email=$e&password=no" $u/signInTodb
-check Done -d "Name=Bo&Email=a$e&$f&type=admin" $u/SignUptodb
+check Done -d "Name=Bo&Email=a$e&$f" $u/SignUptodb
+sql "UPDATE \"Users\" SET type='admin' WHERE \"Email\"='a$e'"
 check '/Home/addUser' -d "email=a$e&password=pw" $u/signInTodb
 check '/Home/SignUptodb' $u/addUser
 check "Ann $e" $u/Show
@@ -42,7 +44,7 @@ check 'Not found' $u/showMovi/0
 check "<h1>${m}b" "$u/search?search=${m}b"
 check 'Not found' "$u/search?search=none$$"
 check 'Thank you' -d "movieId=$a&Comment1=Good$$" $u/rate
-ok grep -q "|$(id varifyUser "a$e <a href=\"/Home/delete/")|$a|Good$$" <(PGPASSWORD=theatre psql -h localhost -U theatre -tAc 'TABLE "Comments"' theatre)
+ok grep -q "|$(id varifyUser "a$e <a href=\"/Home/delete/")|$a|Good$$" <(sql 'TABLE "Comments"')
 rm obj/jar
 check 'Sign in' -L -d "movieId=$a&Comment1=Good" $u/rate
 check Done $u/delMovie/$a

@@ -35,7 +35,7 @@ namespace SharedLayoutExample.Controllers
             return Json(true, JsonRequestBehavior.AllowGet);
         }
 
-        public ActionResult SignUptodb(User u)
+        public ActionResult SignUptodb([Bind(Exclude = "type")] User u)
         {
             if (u.Name == null || u.Address == null || u.Country == null || u.Gender == null || u.Password == null)
             {
@@ -166,7 +166,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult delMovie(int Id)
         {
-            movy m = null;
+            movy m = new movy();
             try
             {
                 m = ctx.movies.First(x => x.Id.Equals(Id));
