@@ -120,7 +120,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult search(string search)
         {
-            movy m = new movy();
+            movy m = null;
             try
             {
                 m = ctx.movies.FirstOrDefault(x=>x.Name.Contains(search));
@@ -166,7 +166,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult delMovie(int Id)
         {
-            movy m = new movy();
+            movy m = null;
             try
             {
                 m = ctx.movies.First(x => x.Id.Equals(Id));
