@@ -1,5 +1,4 @@
 #!/bin/bash
-# Builds the site and serves it on http://127.0.0.1:8080/ (nginx, fastcgi-mono-server4).
 cd "$(dirname "$0")" && dotnet build -v q -nologo || exit 1
 service postgresql start
 su postgres -c "createuser theatre; createdb -O theatre theatre; psql -qc \"ALTER ROLE theatre PASSWORD 'theatre'\"" 2>/dev/null

@@ -1,5 +1,4 @@
-// Stand-in for the EntityFramework6.Npgsql provider (not served here): PostgreSQL for the trees that the site's queries
-// make, values as parameters, else NotSupportedException. Store types: EntityFramework.SqlServer's.
+// Stand-in for the EntityFramework6.Npgsql provider, not served here: PostgreSQL for the site's queries.
 using System;
 using System.Collections.Generic;
 using System.Data;
