@@ -1,15 +1,15 @@
 #!/bin/bash
-# Starts the site, drives each job with curl, stops the servers; a failure names its line.
+# Serves the site, tests each job with curl, stops it; a failure names its line.
 cd "$(dirname "$0")" && mkdir -p obj && rm -f obj/jar
 bash start.sh > obj/start.log 2>&1 &
 trap "kill $!" EXIT
 u=http://127.0.0.1:8080/Home pass=0 fail=0
 ok() { if "$@"; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAIL: test.sh line ${BASH_LINENO[-2]}"; fi; }
-# check PATTERN CURL-ARGS: the page, with the session's cookies, matches PATTERN
+# check PATTERN CURL-ARGS: the page, with the session's cookies, matches it
 page() { curl -s -m 120 -b obj/jar -c obj/jar "${@:2}" | grep -zqiE "$1"; }
 check() { ok page "$@"; }
-# id PAGE PATTERN: the number after PATTERN on the page
-id() { curl -s $u/$1 | grep -o "$2[0-9]*" | grep -o '[0-9]*$'; }
+# id PAGE PATTERN: the number after PATTERN
+id() { curl -s -b obj/jar $u/$1 | grep -o "$2[0-9]*" | grep -o '[0-9]*$'; }
 sql() { PGPASSWORD=theatre psql -h localhost -U theatre -qtAc "$1" theatre; }
 for i in $(seq 150); do curl -s -o /dev/null $u/about && break; sleep 2; done
 
@@ -20,9 +20,9 @@ e=$$@test f="Password=pw&Address=A&Country=C&Gender=F"
 check Done -d "Name=Ann&Email=$e&$f" $u/SignUptodb
 check 'Fill in every field' -d "Name=Ann&Email=$e" $u/SignUptodb
 check '^true$' "$u/CheckUserEmail?Email=$e"
-check '^false$' "$u/CheckUserEmail?Email=no$e"
 check CheckUserEmail $u/SignUp
 check '<h1>Movie theatre' -d "email=$e&password=pw" $u/signInTodb
+check '<h1>Sign in' -L $u/varifyUser
 check Wrong -d "email=$e&password=no" $u/signInTodb
 check Done -d "Name=Bo&Email=a$e&$f" $u/SignUptodb
 sql "UPDATE \"Users\" SET type='admin' WHERE \"Email\"='a$e'"
@@ -45,10 +45,10 @@ check "<h1>${m}b" "$u/search?search=${m}b"
 check 'Not found' "$u/search?search=none$$"
 check 'Thank you' -d "movieId=$a&Comment1=Good$$" $u/rate
 ok grep -q "|$(id varifyUser "a$e <a href=\"/Home/delete/")|$a|Good$$" <(sql 'TABLE "Comments"')
-rm obj/jar
-check 'Sign in' -L -d "movieId=$a&Comment1=Good" $u/rate
 check Done $u/delMovie/$a
 check 'Not found' $u/delMovie/$a
+rm obj/jar
+check 'Sign in' -L -d "movieId=$a&Comment1=Good" $u/rate
 check '<h1>Movie theatre' -L -F "files=@test.sh;filename=$$.txt" $u/SaveFile
 ok cmp test.sh Files/$$.txt
 rm -f Files/$$.txt

@@ -17,6 +17,10 @@ namespace SharedLayoutExample.Controllers
         }
 
         Database1Entities ctx = new Database1Entities();
+        bool isAdmin()
+        {
+            return ctx.Users.Find(Session["User"])?.type == "admin";
+        }
         public ActionResult SignIn()
         {
             return View();
@@ -86,11 +90,13 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult varifyUser()
         {
+            if (!isAdmin()) return RedirectToAction("SignIn");
             return View(ctx.Users.ToList());
         }
 
         public ActionResult delete(int Id)
         {
+            if (!isAdmin()) return RedirectToAction("SignIn");
             User uu = null;
             try
             {
@@ -112,6 +118,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult Show()
         {
+            if (!isAdmin()) return RedirectToAction("SignIn");
             return View(ctx.Users.ToList());
         }
         public ActionResult success()
@@ -155,6 +162,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult addMovie(movy m)
         {
+            if (!isAdmin()) return RedirectToAction("SignIn");
             ctx.movies.Add(m);
             ctx.SaveChanges();
          
@@ -166,6 +174,7 @@ namespace SharedLayoutExample.Controllers
         }
         public ActionResult delMovie(int Id)
         {
+            if (!isAdmin()) return RedirectToAction("SignIn");
             movy m = null;
             try
             {
