@@ -1,14 +1,12 @@
 #!/bin/bash
-# Serves the site, tests each job with curl, stops it; a failure names its line.
 cd "$(dirname "$0")" && mkdir -p obj && rm -f obj/jar
 bash start.sh > obj/start.log 2>&1 &
 trap "kill $!" EXIT
 u=http://127.0.0.1:8080/Home pass=0 fail=0
 ok() { if "$@"; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAIL: test.sh line ${BASH_LINENO[-2]}"; fi; }
-# check PATTERN CURL-ARGS: the page, with the session's cookies, matches it
+# check PATTERN CURL-ARGS: the page matches it
 page() { curl -s -m 120 -b obj/jar -c obj/jar "${@:2}" | grep -zqiE "$1"; }
 check() { ok page "$@"; }
-# id PAGE PATTERN: the number after PATTERN
 id() { curl -s -b obj/jar $u/$1 | grep -o "$2[0-9]*" | grep -o '[0-9]*$'; }
 sql() { PGPASSWORD=theatre psql -h localhost -U theatre -qtAc "$1" theatre; }
 for i in $(seq 150); do curl -s -o /dev/null $u/about && break; sleep 2; done

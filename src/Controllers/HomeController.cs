@@ -21,6 +21,11 @@ namespace SharedLayoutExample.Controllers
         {
             return ctx.Users.Find(Session["User"])?.type == "admin";
         }
+        protected override void Dispose(bool disposing)
+        {
+            ctx.Dispose();
+            base.Dispose(disposing);
+        }
         public ActionResult SignIn()
         {
             return View();
