@@ -9,7 +9,7 @@ page() { curl -s -m 120 -b obj/jar -c obj/jar "${@:2}" | grep -zqiE "$1"; }
 check() { ok page "$@"; }
 id() { curl -s -b obj/jar $u/$1 | grep -o "$2[0-9]*" | grep -o '[0-9]*$'; }
 sql() { PGPASSWORD=theatre psql -h localhost -U theatre -qtAc "$1" theatre; }
-for i in $(seq 150); do curl -s -o /dev/null $u/about && break; sleep 2; done
+for i in $(seq 150); do curl -sf -o /dev/null $u/about && break; sleep 2; done
 
 check 'name="search".*action="/Home/SaveFile"' $u/Index
 for p in about Contact theatre; do check "name=\"search\".*<h1>$p" $u/$p; done
