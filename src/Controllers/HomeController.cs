@@ -59,14 +59,12 @@ namespace SharedLayoutExample.Controllers
             User uu = ctx.Users.FirstOrDefault(x=>x.Email==email && x.Password==password);
             if (uu != null && uu.type =="admin")
             {
-                var u = uu.Id;
-                Session["User"] = u;
+                Session["User"] = uu.Id;
                 return View("admin");
             }
             if (uu != null)
             {
-                var u = uu.Id;
-                Session["User"] = u;
+                Session["User"] = uu.Id;
                 return View("Index");
             }
             return View("err");
